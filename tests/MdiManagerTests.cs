@@ -89,22 +89,18 @@ namespace zentaLix.Forms.Tests
 
 		Bitmap Paint()
 		{
-			Bitmap bitmap = new Bitmap(manager.Width, manager.Height);
-			manager.DrawToBitmap(bitmap, manager.ClientRectangle);
-			return bitmap;
+			return PartsTests.Paint(manager);
 		}
 
 		void Press(Point point)
 		{
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(manager, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+			PartsTests.Raise(manager, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
 		}
 
 		void DoubleClick(asTabForm tab)
 		{
 			Cursor.Position = manager.PointToScreen(tab.Location + new Size(3, 3));
-			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(manager, new object[] { EventArgs.Empty });
+			PartsTests.Raise(manager, "OnDoubleClick", EventArgs.Empty);
 		}
 
 		static bool Same(Color expected, Color actual)

@@ -11,16 +11,24 @@ namespace zentaLix.Forms.Tests
 {
 	public class PartsTests
 	{
-		static void Raise(Control control, string method, EventArgs e)
+		/// <summary>
+		/// Calls a control's protected event method, as a window message would.
+		/// </summary>
+		internal static void Raise(Control control, string method, EventArgs e)
 		{
 			control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
 		}
 
-		static Color Corner(Control control, int at = 0)
+		internal static Bitmap Paint(Control control)
 		{
 			Bitmap bitmap = new Bitmap(control.Width, control.Height);
 			control.DrawToBitmap(bitmap, control.ClientRectangle);
-			return bitmap.GetPixel(at, at);
+			return bitmap;
+		}
+
+		static Color Corner(Control control, int at = 0)
+		{
+			return Paint(control).GetPixel(at, at);
 		}
 
 		[Fact]

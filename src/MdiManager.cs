@@ -235,7 +235,7 @@ namespace zentaLix.Forms
         public int LineBreakHeight
         {
             get { return m_LineBreakHeight; }
-            set { m_LineBreakHeight = value; }
+            set { m_LineBreakHeight = value; m_Content.Bounds = FormRect; Invalidate(false); }
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace zentaLix.Forms
         public int TabHeight
         {
             get { return m_TabHeight; }
-            set { m_TabHeight = value; }
+            set { m_TabHeight = value; m_Content.Bounds = FormRect; Invalidate(false); }
         }
 
         private event EventHandler onChildFormAdded;
@@ -441,6 +441,7 @@ namespace zentaLix.Forms
         #region ---- override Event ---
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             // Set area of buttons
             SetButtonLocation();
 
@@ -799,8 +800,8 @@ namespace zentaLix.Forms
                     // Remove route
                     m_TabForms.Remove(tab);
                     // The index i is passed in after removal, so ShowNextTabForm picks from the
-                    // shortened list.
-                    ShowNextTabForm(i);
+                    // shortened list. Only removing the active tab shows another one.
+                    if (tab.IsActive) ShowNextTabForm(i);
                     Invalidate(false);
                     break;
                 }
@@ -867,12 +868,14 @@ namespace zentaLix.Forms
                 e.Cancel = false;
             }
 
-            // The tab removed is whichever tab is active when Closing fires, looked up by its
-            // FormId so the tab and its menu entry go together.
-            int indTabActive = GetIndexTabActive();
-            if (indTabActive > -1)
+            // The tab removed is the closing form's own, looked up by its FormId so the tab and
+            // its menu entry go together.
+            int indTabClosing = -1;
+            for (int i = 0; i < m_TabForms.Count; i++)
+                if (m_TabForms[i].OwnerForm == sender) indTabClosing = i;
+            if (indTabClosing > -1)
             {
-                int formId = m_TabForms[indTabActive].FormId;
+                int formId = m_TabForms[indTabClosing].FormId;
                 ReMoveTabForm(formId);
                 RemoveMdiListAt(formId);
                 SetButtonLocation();

@@ -206,23 +206,30 @@ namespace zentaLix.Forms.Tests
 		[Fact]
 		public void Closing_the_active_form_shows_the_tab_to_its_left()
 		{
-			BaseForm[] forms = OpenDocuments(3);
+			BaseForm[] forms = OpenDocuments(4);
+
+			// A form that is not the active tab takes only its own tab and entry away.
+			forms[1].Close();
+			Assert.True(forms[1].IsDisposed);
+			Assert.Same(forms[3], manager.ActiveForm());
+			Assert.Equal(new[] { 0, 2, 3 }, ListedForms());
+			Assert.Equal(new[] { 3 }, CheckedEntries());
 
 			Button("butPrevious").PerformClick();
 			Button("butClose").PerformClick();
-			Assert.True(forms[1].IsDisposed);
+			Assert.True(forms[2].IsDisposed);
 			Assert.Same(forms[0], manager.ActiveForm());
-			Assert.Equal(new[] { 0, 2 }, ListedForms());
+			Assert.Equal(new[] { 0, 3 }, ListedForms());
 			Assert.Equal(new[] { 0 }, CheckedEntries());
 
 			// The first tab has none to its left: the last one is shown.
 			forms[0].Close();
-			Assert.Same(forms[2], manager.ActiveForm());
-			Assert.Equal(new[] { 2 }, CheckedEntries());
+			Assert.Same(forms[3], manager.ActiveForm());
+			Assert.Equal(new[] { 3 }, CheckedEntries());
 
 			Paint();
 			DoubleClick(manager.TabForms[0]);
-			Assert.True(forms[2].IsDisposed);
+			Assert.True(forms[3].IsDisposed);
 			Assert.Equal(0, manager.TabCount);
 			Assert.Empty(ListedForms());
 			Assert.False(ButtonsVisible());
@@ -303,6 +310,7 @@ namespace zentaLix.Forms.Tests
 			manager.TabBorderColor = Color.Red;
 			manager.TabHeight = 30;
 			manager.LineBreakHeight = 4;
+			Assert.Equal(manager.FormRect, manager.Content.Bounds);
 			Open("Doc", true);
 			asTabForm tab = manager.TabForms[0];
 			Assert.Equal(30, tab.Height);

@@ -790,7 +790,7 @@ namespace zentaLix.Forms
             ctxMenu.MenuItems.Add(menu);
         }
 
-        private void ReMoveTabForm(int formId)
+        private void RemoveTabForm(int formId)
         {
             for (int i = 0; i < m_TabForms.Count; i++)
             {
@@ -876,7 +876,7 @@ namespace zentaLix.Forms
             if (indTabClosing > -1)
             {
                 int formId = m_TabForms[indTabClosing].FormId;
-                ReMoveTabForm(formId);
+                RemoveTabForm(formId);
                 RemoveMdiListAt(formId);
                 SetButtonLocation();
             }

@@ -332,7 +332,7 @@ namespace zentaLix.Forms
                         // Only controls whose exact type is ButtonMini are recolored. Derived
                         // types are skipped.
                         if (ctr.GetType() == typeof(ButtonMini))
-                            ((ButtonMini)ctr).BackColor = value;
+                            ctr.BackColor = value;
                     }
 
                     Invalidate(false);

@@ -253,10 +253,9 @@ namespace zentaLix.Forms
             Boolean bRet = true;
             int indexTabActive = GetIndexTabActive();
             int nTotalWidth = 0;
-            int i = 0;
             // The loop stops at the active tab. When no tab is active (index -1), the loop adds up
             // the widths of all tabs.
-            for (i = 0; i < m_TabForms.Count; i++)
+            for (int i = 0; i < m_TabForms.Count; i++)
             {
                 nTotalWidth = nTotalWidth + m_TabForms[i].Width;
                 if (indexTabActive == i) break;
@@ -272,7 +271,6 @@ namespace zentaLix.Forms
                     nFirstVisibleTab = indexTabActive;
                 else
                 {
-                    int nstep = 0;
                     int nFirstPosition = 0;
                     int nCount = 0;
                     // Walks the tabs before the active one. Each time the running width passes the
@@ -284,7 +282,6 @@ namespace zentaLix.Forms
 
                         if (nCount > nWidthFormFrame - nWndNavi)
                         {
-                            nstep++;
                             nFirstPosition = j;
                             nCount = m_TabForms[j].Width + nWndNavi;
                         }
@@ -459,7 +456,6 @@ namespace zentaLix.Forms
             {
                 // Get tab clicked
                 Point pnt = this.PointToClient(Control.MousePosition);
-                int indexTabActive = GetIndexTabActive();
                 // The search starts at nFirstVisibleTab because earlier tabs are not drawn and
                 // cannot be under the pointer.
                 for (int i = nFirstVisibleTab; i < m_TabForms.Count; i++)
@@ -548,11 +544,10 @@ namespace zentaLix.Forms
 
         private void DrawTabs(Graphics g)
         {
-            Boolean bFirst = ActiveTabIsVisible();
+            ActiveTabIsVisible();
 
             // A negative start index means nothing is drawn.
             if (nFirstVisibleTab < 0) return;
-            if (nFirstVisibleTab == 0) bFirst = true;
 
             // Tabs are laid out left to right from LEFT_PADDING. Each tab's Location is reset on
             // every paint, so HitTest uses the position from the last paint.

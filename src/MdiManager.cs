@@ -182,12 +182,12 @@ namespace zentaLix.Forms
                 int nButtonW = 15;
                 int nButtonTotal = 4;
                 // Four 15-pixel buttons plus 5 pixels of margin: 4 * 15 + 5 = 65 pixels.
-                int nLefAreaNav = nButtonTotal * nButtonW + 5;
+                int nWidthAreaNav = nButtonTotal * nButtonW + 5;
                 Rectangle rCur = this.FrameRect;
                 // The area is pinned to the right edge. Example: a 600-pixel frame gives X = 535
                 // and Width = 65.
-                rCur.X = this.FrameRect.Width - nLefAreaNav;
-                rCur.Width = nLefAreaNav;
+                rCur.X = this.FrameRect.Width - nWidthAreaNav;
+                rCur.Width = nWidthAreaNav;
                 // The area stops above the line break, so it is 23 pixels high with the default
                 // sizes.
                 rCur.Height = rCur.Height - m_LineBreakHeight;

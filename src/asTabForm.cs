@@ -219,10 +219,10 @@ namespace zentaLix.Forms
 			{
 				// Alpha 70 of the same color blends from a faint top down to the full color at the
 				// bottom (angle 90).
-				Color whiteColor = Color.FromArgb(70, back);
+				Color faintColor = Color.FromArgb(70, back);
 
 				// BLEND UP
-				using( LinearGradientBrush brush1 = new LinearGradientBrush(rc, whiteColor, back, 90F, true) )
+				using( LinearGradientBrush brush1 = new LinearGradientBrush(rc, faintColor, back, 90F, true) )
 				{
 					g.FillRectangle(brush1, rc);
 				}

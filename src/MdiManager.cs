@@ -720,7 +720,7 @@ namespace zentaLix.Forms
         
         public void AddForm(BaseForm form)
         {
-            // If form já existente.
+            // If the form already exists.
             // Get an error if AllowDuplicate = false.
             if (!form.AllowDuplicate && FormExists(form.Name))
             {
